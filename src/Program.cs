@@ -118,7 +118,7 @@ namespace test
                 if (!((arr1[i] == 0 && n1 == 0) || (arr2[i] == 0 && n2 == 0)))
                     s = s + Math.Pow(arr1[i], n1) * Math.Pow(arr2[i], n2);
                 else
-                    s = s + 1;//pow（0，0）的结果不正确，直接把0^0=1;
+                    s = s + (n1 == 0 ? 1 : Math.Pow(arr1[i], n1)) * (n2 == 0 ? 1 : Math.Pow(arr2[i], n2));//0^0按1计，另一项照常相乘;
             return s;
         }
 

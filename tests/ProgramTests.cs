@@ -39,6 +39,7 @@ namespace test
         [Theory]
         [InlineData("1\n2\n3\n2\n4\n6\n", "拟合的直线方程为:y=2x+0")]
         [InlineData("1\n2\n3\n-1\n1\n3\n", "拟合的直线方程为:y=2x-3")] //截距为负时自带负号，不再加“+”
+        [InlineData("0\n1\n2\n5\n7\n9\n", "拟合的直线方程为:y=2x+5")] //x数据含0
         public void FitsLine(string points, string equation)
         {
             Assert.Contains(equation, Run("3\n" + points, equation));
