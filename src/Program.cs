@@ -16,7 +16,9 @@ namespace test
                 {
                     //*******************************输入数据点的个数******************************
                     Console.Write(">设置数据点的个数： ");
-                    int n = Convert.ToInt32(Console.ReadLine());//测试数据点个数
+                    string line = Console.ReadLine();
+                    if (line == null) return;//输入结束（如管道数据读完）时退出，不再反复拟合空数据
+                    int n = Convert.ToInt32(line);//测试数据点个数
 
                     //*******************************输入x数据******************************
                     Console.WriteLine("---输入x数据---");
@@ -138,7 +140,7 @@ namespace test
                 for (i = k; i < n; i++)//找最大
                     if (Math.Abs(Guass[i, k]) > max)
                     {
-                        max = Guass[i, k];
+                        max = Math.Abs(Guass[i, k]);
                         mik = i;
                     }
                 if (mik != k)//交换两行
