@@ -17,7 +17,7 @@ namespace test
                     //*******************************输入数据点的个数******************************
                     Console.Write(">设置数据点的个数： ");
                     string line = Console.ReadLine();
-                    if (line == null) return;//输入结束（如管道数据读完）时退出，不再反复拟合空数据
+                    if (line == null) return;//输入结束时退出
                     int n = Convert.ToInt32(line);//测试数据点个数
 
                     //*******************************输入x数据******************************
